@@ -49,7 +49,7 @@ namespace eamweb
       //ノード追加
       treeView1.Nodes[0].ChildNodes[0].ChildNodes.Add(new TreeNode("不明")); 
       //クリック時における、右側にデータ呼び出し用のURLフォーマット作成。
-      treeView1.Nodes[0].ChildNodes[0].ChildNodes[0].NavigateUrl = "eamright.aspx?left2=&left1=" + HttpUtility.UrlEncode("不明", System.Text.Encoding.UTF8) + "&parent2=&parent1=" + HttpUtility.UrlEncode("OS別", System.Text.Encoding.UTF8);
+      treeView1.Nodes[0].ChildNodes[0].ChildNodes[h].NavigateUrl = "eamright.aspx?left2=&left1=" + HttpUtility.UrlEncode("不明", System.Text.Encoding.UTF8) + "&parent2=&parent1=" + HttpUtility.UrlEncode("OS別", System.Text.Encoding.UTF8);
       h++;
      }
      //普通の時の処理
@@ -93,7 +93,7 @@ namespace eamweb
       //ノード追加
       treeView1.Nodes[0].ChildNodes[1].ChildNodes.Add(new TreeNode("不明"));
       //クリック時における、右側にデータ呼び出し用のURLフォーマット作成。
-      treeView1.Nodes[0].ChildNodes[1].ChildNodes[0].NavigateUrl = "eamright.aspx?left2=&left1=" + HttpUtility.UrlEncode("不明", System.Text.Encoding.UTF8) + "&parent2=&parent1=" + HttpUtility.UrlEncode("ドメイン別", System.Text.Encoding.UTF8);
+      treeView1.Nodes[0].ChildNodes[1].ChildNodes[h].NavigateUrl = "eamright.aspx?left2=&left1=" + HttpUtility.UrlEncode("不明", System.Text.Encoding.UTF8) + "&parent2=&parent1=" + HttpUtility.UrlEncode("ドメイン別", System.Text.Encoding.UTF8);
       h++;
      }
      //普通の時の処理
@@ -134,7 +134,7 @@ namespace eamweb
       //ノード追加
       treeView1.Nodes[0].ChildNodes[2].ChildNodes.Add(new TreeNode("不明"));    
       //クリック時における、右側にデータ呼び出し用のURLフォーマット作成。
-      treeView1.Nodes[0].ChildNodes[2].ChildNodes[0].NavigateUrl = "eamright.aspx?left2=&left1=" + HttpUtility.UrlEncode("不明", System.Text.Encoding.UTF8) + "&parent2=&parent1=" + HttpUtility.UrlEncode("任意グループ", System.Text.Encoding.UTF8);
+      treeView1.Nodes[0].ChildNodes[2].ChildNodes[h].NavigateUrl = "eamright.aspx?left2=&left1=" + HttpUtility.UrlEncode("不明", System.Text.Encoding.UTF8) + "&parent2=&parent1=" + HttpUtility.UrlEncode("任意グループ", System.Text.Encoding.UTF8);
       h++;
      }
      //普通の時の処理
