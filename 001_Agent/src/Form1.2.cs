@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Configuration;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
@@ -8,6 +10,7 @@ using PacketDotNet;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
+using System.Text;
 using Microsoft.Win32;
 
 using System.Data.OleDb;
@@ -21,21 +24,167 @@ using System.Printing;
 namespace Agent {
     public partial class Form1 : Form {
 
+        //DB接続文字列
+        public string strDBConnect = "";
+        //このPCのGUID、コンピューター名、IPアドレス
+        public string strGUID = "";
+        public string strComputerName = "";
+        public string strIPAddress = "";
+        //除外PCのMACアドレス(12桁)
+        public ArrayList alZyogaiPC = new ArrayList();
+        //検出した管理外PC(MACアドレス IPアドレス 宛先IPアドレス)
+        public ArrayList alSyadan = new ArrayList();
+        //最終検出時間
+        public DateTime dtLastDetect;
+        //アンケートの回答(Question1, Question2が書き込む)
+        public string[] strAnswerResult = new string[8] { "", "", "", "", "", "", "", "" };
+        //キャプチャデバイス
+        private ILiveDevice device;
+
+        public Form1() {
+            InitializeComponent();
+
+            //設定読込
+            strDBConnect = ConfigurationManager.AppSettings["DBConnect"];
+            strGUID = ConfigurationManager.AppSettings["GUID"];
+            strComputerName = Dns.GetHostName();
+            foreach (IPAddress ipAddress in Dns.GetHostAddresses(strComputerName)) {
+                if (ipAddress.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(ipAddress)) {
+                    strIPAddress = ipAddress.ToString();
+                    break;
+                }
+            }
+
+            //除外PC読込
+            try {
+                using (SqlConnection cn = new SqlConnection(strDBConnect)) {
+                    cn.Open();
+                    SqlDataReader dr = new SqlCommand("SELECT MACAddress FROM tb_ZyogaiPC", cn).ExecuteReader();
+                    while (dr.Read()) {
+                        alZyogaiPC.Add(dr.GetString(0).Replace("-", "").Replace(":", "").ToUpper());
+                    }
+                    dr.Close();
+                }
+            }
+            catch (Exception ex) {
+                ErrLog(ex);
+            }
+
+            //キャプチャ開始
+            try {
+                device = CaptureDeviceList.Instance.First(d => d.Name == ConfigurationManager.AppSettings["CaptureDevice"]);
+                device.OnPacketArrival += new PacketArrivalEventHandler(OnPacketArrival);
+                device.Open(DeviceModes.Promiscuous, 1000);
+                device.StartCapture();
+            }
+            catch (Exception ex) {
+                ErrLog(ex);
+            }
+
+            //定期収集
+            timer1.Interval = int.Parse(ConfigurationManager.AppSettings["Interval"]);
+            timer1.Start();
+        }
+
+        /// <summary>
+        /// 定期収集 (レジストリ、ファイルバージョン、ファイル更新日時、INIファイル、アンケート)
+        /// </summary>
+        private void timer1_Tick(object sender, EventArgs e) {
+            // Stopped while collecting, so that a questionnaire left open does not start another.
+            timer1.Stop();
+            GetRegistry();
+            GetFileVersion();
+            GetFileUpdate();
+            GetINIFile();
+            GetQuestion();
+            timer1.Start();
+        }
+
+        /// <summary>
+        /// エラーログ (プログラムと同じフォルダのerr.txt)
+        /// </summary>
+        private void ErrLog(Exception ex) {
+            try {
+                string strErrPath = System.IO.Path.GetDirectoryName(Application.ExecutablePath) + @"\err.txt";
+                System.IO.File.AppendAllText(
+                    strErrPath,
+                    DateTime.Now.ToString() + Environment.NewLine + ex.ToString() + Environment.NewLine + Environment.NewLine,
+                    System.Text.Encoding.GetEncoding("shift_jis"));
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// SQL実行
+        /// </summary>
+        private void SqlExe(string strSQL) {
+            using (SqlConnection cn = new SqlConnection(strDBConnect)) {
+                cn.Open();
+                new SqlCommand(strSQL, cn).ExecuteNonQuery();
+            }
+        }
+
+        #region レジストリ
+
+        private bool RegKeyExist(string strKey) { return RegKeyExist(Registry.LocalMachine, strKey); }
+        private bool RegKeyExistHKCU(string strKey) { return RegKeyExist(Registry.CurrentUser, strKey); }
+        private bool RegKeyExistHKCR(string strKey) { return RegKeyExist(Registry.ClassesRoot, strKey); }
+        private bool RegKeyExistHKU(string strKey) { return RegKeyExist(Registry.Users, strKey); }
+        private bool RegKeyExistHKCC(string strKey) { return RegKeyExist(Registry.CurrentConfig, strKey); }
+        private bool RegDataExist(string strKey, string strValue) { return RegDataExist(Registry.LocalMachine, strKey, strValue); }
+        private bool RegDataExistHKCU(string strKey, string strValue) { return RegDataExist(Registry.CurrentUser, strKey, strValue); }
+        private bool RegDataExistHKCR(string strKey, string strValue) { return RegDataExist(Registry.ClassesRoot, strKey, strValue); }
+        private bool RegDataExistHKU(string strKey, string strValue) { return RegDataExist(Registry.Users, strKey, strValue); }
+        private bool RegDataExistHKCC(string strKey, string strValue) { return RegDataExist(Registry.CurrentConfig, strKey, strValue); }
+        private string GetRegValue(string strKey, string strValue) { return GetRegValue(Registry.LocalMachine, strKey, strValue); }
+        private string GetRegValueHKCU(string strKey, string strValue) { return GetRegValue(Registry.CurrentUser, strKey, strValue); }
+        private string GetRegValueHKCR(string strKey, string strValue) { return GetRegValue(Registry.ClassesRoot, strKey, strValue); }
+        private string GetRegValueHKU(string strKey, string strValue) { return GetRegValue(Registry.Users, strKey, strValue); }
+        private string GetRegValueHKCC(string strKey, string strValue) { return GetRegValue(Registry.CurrentConfig, strKey, strValue); }
+
+        private bool RegKeyExist(RegistryKey rkRoot, string strKey) {
+            using (RegistryKey rk = rkRoot.OpenSubKey(strKey)) {
+                return rk != null;
+            }
+        }
+
+        private bool RegDataExist(RegistryKey rkRoot, string strKey, string strValue) {
+            using (RegistryKey rk = rkRoot.OpenSubKey(strKey)) {
+                return rk != null && rk.GetValue(strValue) != null;
+            }
+        }
+
+        private string GetRegValue(RegistryKey rkRoot, string strKey, string strValue) {
+            using (RegistryKey rk = rkRoot.OpenSubKey(strKey)) {
+                return rk.GetValue(strValue).ToString();
+            }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// INIファイル読込 (Windows API)
+        /// </summary>
+        [DllImport("kernel32.dll", CharSet = CharSet.Auto)]
+        private static extern uint GetPrivateProfileString(string lpAppName, string lpKeyName, string lpDefault,
+            StringBuilder lpReturnedString, uint nSize, string lpFileName);
+
         /// <summary>
         /// パケットキャプチャー
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void OnPacketArrival(object sender, CaptureEventArgs e) {
+        private void OnPacketArrival(object sender, PacketCapture e) {
 
             // Every exception in this block is caught and logged, so one bad packet or database
             // error does not end capture.
             try {
                 // 一度パケットをパースして解釈する  
-                Packet packet = Packet.ParsePacket(e.Packet);
+                Packet packet = e.GetPacket().GetPacket();
 
-                // パケットの文字列表現を空白で区切って取得する。  
-                string[] array = packet.ToString().Split(' ');
+                // ARPパケットから、[1]に送信元MACアドレス(12桁)、[11]に送信元IPアドレス、[13]に宛先IPアドレス+"]"を置く。ARPでなければ空。
+                ArpPacket arpPacket = packet.Extract<ArpPacket>();
+                string[] array = arpPacket == null ? new string[0] : new string[14] { "", packet.Extract<EthernetPacket>().SourceHardwareAddress.ToString(), "", "", "", "", "", "", "", "", "", arpPacket.SenderProtocolAddress.ToString(), "", arpPacket.TargetProtocolAddress.ToString() + "]" };
 
                 // 除外PC一致
                 if (array.Length >= 12 && !array[11].Equals("0.0.0.0") && array[1].Length == 12 &&
