@@ -147,9 +147,9 @@ namespace viewer01 {
                     dataGridView2.Columns[1].ReadOnly = true;
                     dataGridView2.Columns[2].ReadOnly = true;
 
-                    //FALSEで初期化
+                    //TRUEで初期化 (チェックを外したアプリを非表示)
                     for (int i = 0; i < dataGridView2.BindingContext[dataGridView2.DataSource, dataGridView2.DataMember].Count; i++) {
-                        dataGridView2[0, i].Value = false;
+                        dataGridView2[0, i].Value = true;
                     }
                 }
                 //禁止URL列のチェック
