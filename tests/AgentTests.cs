@@ -110,7 +110,7 @@ namespace Tests
         [Fact]
         public void FileUpdateTimesAreStored()
         {
-            string file = Path.GetTempFileName();
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "collect.tmp");
             File.SetLastWriteTime(file, new DateTime(2020, 5, 6, 7, 8, 9));
             Assert.Equal(new[] { new DateTime(2020, 5, 6, 7, 8, 9).ToString(), "ファイルなし", "", "", "", "", "", "" },
                 Collect("FileUpdate", "(1, 'a', @p0), (2, 'b', '/nonexistent/b.txt')", file));
@@ -119,7 +119,7 @@ namespace Tests
         [Fact]
         public void IniValuesAreStored()
         {
-            string file = Path.GetTempFileName();
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "collect.tmp");
             File.WriteAllText(file, "[Other]\nKey=no\n[Main]\r\n ; comment\r\n key = 値 \r\nQuoted=\"a b\"\r\n");
             Assert.Equal(new[] { "値", "a b", "", "ファイルなし", "", "", "", "" },
                 Collect("INIFile", "(1, 'a', @p0, 'main', 'KEY'), (2, 'b', @p0, 'Main', 'Quoted'), (3, 'c', @p0, 'Main', 'Missing'), (4, 'd', '/nonexistent/c.ini', 'Main', 'Key')", file));
