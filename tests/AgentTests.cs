@@ -111,6 +111,7 @@ namespace Tests
         public void FileUpdateTimesAreStored()
         {
             string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "collect.tmp");
+            File.WriteAllText(file, "");
             File.SetLastWriteTime(file, new DateTime(2020, 5, 6, 7, 8, 9));
             Assert.Equal(new[] { new DateTime(2020, 5, 6, 7, 8, 9).ToString(), "ファイルなし", "", "", "", "", "", "" },
                 Collect("FileUpdate", "(1, 'a', @p0), (2, 'b', '/nonexistent/b.txt')", file));
