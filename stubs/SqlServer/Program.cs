@@ -26,7 +26,7 @@ static class Program
             {
                 if (batch.Trim().Length == 0) continue;
                 var sql = Translator.Translate(batch);
-                if (Session.Guard(session.Pg, ref sql, null)) new NpgsqlCommand(sql, session.Pg).ExecuteNonQuery();
+                if (Session.Guard(session.Pg, ref sql)) new NpgsqlCommand(sql, session.Pg).ExecuteNonQuery();
             }
             return;
         }
@@ -201,11 +201,11 @@ class Session
 
     // "IF OBJECT_ID('name') IS [NOT] NULL statement": the statement runs only when the object is
     // missing (present). Returns whether sql is to be run.
-    public static bool Guard(NpgsqlConnection pg, ref string sql, NpgsqlTransaction tx)
+    public static bool Guard(NpgsqlConnection pg, ref string sql)
     {
         var m = Regex.Match(sql, @"^\s*IF\s+OBJECT_ID\s*\(\s*'([^']*)'\s*\)\s+IS\s+(NOT\s+)?NULL\s+(.*)$", RegexOptions.Singleline | RegexOptions.IgnoreCase);
         if (!m.Success) return true;
-        var exists = new NpgsqlCommand("SELECT to_regclass(@name) IS NOT NULL", pg, tx);
+        var exists = new NpgsqlCommand("SELECT to_regclass(@name) IS NOT NULL", pg);
         exists.Parameters.AddWithValue("name", m.Groups[1].Value);
         sql = m.Groups[3].Value;
         return (bool)exists.ExecuteScalar() == m.Groups[2].Success;
@@ -220,7 +220,7 @@ class Session
             var sql = Translator.Translate(tsql);
             ushort command = Translator.CommandCode(sql);
             (ushort status, ushort cmd, long count)? pending = null;
-            if (Guard(Pg, ref sql, null))
+            if (Guard(Pg, ref sql))
             {
                 var pgCommand = new NpgsqlCommand(sql, Pg);
                 pgCommand.Parameters.AddRange(parameters.ToArray());
@@ -420,7 +420,7 @@ static class Translator
     public static string Translate(string sql)
     {
         var sb = new StringBuilder();
-        string previous = "", beforePrevious = "";
+        string previous = "";
         int depth = 0, orderDepth = -1;
         bool descending = false;
         void EndOrderItem() { sb.Append(descending ? " NULLS LAST" : " NULLS FIRST"); descending = false; }
@@ -441,7 +441,7 @@ static class Translator
                 var name = sql.Substring(i + 1, end - i - 1);
                 sb.Append('"').Append(Regex.Replace(name, "[A-Z]", x => x.Value.ToLowerInvariant()).Replace("\"", "\"\"")).Append('"');
                 i = end + 1;
-                beforePrevious = previous; previous = name;
+                previous = name;
             }
             else if (c == '-' && i + 1 < sql.Length && sql[i + 1] == '-')
             {
@@ -463,14 +463,14 @@ static class Translator
                 else sb.Append(word);
                 if (orderDepth == depth && (upper == "DESC" || upper == "ASC")) descending = upper == "DESC";
                 if (upper == "BY" && previous == "ORDER") orderDepth = depth;
-                beforePrevious = previous; previous = upper;
+                previous = upper;
             }
             else
             {
                 if (orderDepth == depth && (c == ',' || c == ')' || c == ';')) { EndOrderItem(); if (c != ',') orderDepth = -1; }
                 if (c == '(') depth++;
                 if (c == ')') depth--;
-                if (!char.IsWhiteSpace(c)) { beforePrevious = previous; previous = c.ToString(); }
+                if (!char.IsWhiteSpace(c)) previous = c.ToString();
                 sb.Append(c);
                 i++;
             }
