@@ -16,16 +16,7 @@ namespace Tests
 
         static Db() { Run("bash", "scripts/start-db.sh"); }
 
-        public static void Exec(string sql, params object[] values)
-        {
-            using (var connection = new SqlConnection(Connect))
-            {
-                connection.Open();
-                var command = new SqlCommand(sql, connection);
-                for (int i = 0; i < values.Length; i++) command.Parameters.AddWithValue("@p" + i, values[i]);
-                command.ExecuteNonQuery();
-            }
-        }
+        public static void Exec(string sql, params object[] values) => Scalar(sql, values);
 
         public static object Scalar(string sql, params object[] values)
         {
