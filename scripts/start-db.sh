@@ -18,8 +18,8 @@ pg() { runuser -u postgres -- psql -v ON_ERROR_STOP=1 -tAq "$@"; }
 [ -n "$(pg -c "SELECT 1 FROM pg_database WHERE datname = 'Data1'")" ] ||
   pg -c "CREATE DATABASE \"Data1\" OWNER \"$EAM_USER\" ENCODING 'UTF8' TEMPLATE template0 LOCALE 'C.UTF-8'"
 standin=stubs/SqlServer/bin/out/SqlServer.dll
+dotnet build stubs/SqlServer -o stubs/SqlServer/bin/out -v q -nologo > .run/standin-build.log
 if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
-  dotnet build stubs/SqlServer -o stubs/SqlServer/bin/out -v q -nologo > .run/standin-build.log
   setsid nohup dotnet "$standin" > .run/standin.log 2>&1 < /dev/null &
   echo "pid $!" >> "$EAM_STARTED"
   for _ in $(seq 50); do (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null && break; sleep 0.2; done

@@ -158,7 +158,8 @@ namespace Tests
             Db.Exec("INSERT tb_QuestionTask VALUES(1, 'PC-TEST', '1', N'×'), (2, 'OTHER', '1', N'×')");
             Db.Exec("DELETE tb_QuestionSet1");
             var blank = string.Concat(Enumerable.Repeat(", ''", 16));
-            Db.Exec("INSERT tb_QuestionSet1 VALUES(1, 'a', N'年代'" + blank + "), (3, 'c', ''" + blank + "), (4, 'd', N'出ない'" + blank + ")");
+            Db.Exec("INSERT tb_QuestionSet1 (FieldNumber, FieldName, Category) VALUES(1, 'a', N'年代')");
+            Db.Exec("INSERT tb_QuestionSet1 VALUES(3, 'c', ''" + blank + "), (4, 'd', N'出ない'" + blank + ")");
             Db.Exec("INSERT tb_QuestionSet1 VALUES(2, 'b', 'OS', 'Windows 10', '', 'Windows 11'" + string.Concat(Enumerable.Repeat(", ''", 13)) + ")");
             Db.Exec("DELETE tb_QuestionData1");
         }

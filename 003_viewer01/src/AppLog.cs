@@ -340,7 +340,7 @@ namespace viewer01 {
         //アプリチェック
         private void dataGridView2_CellValueChanged(object sender, DataGridViewCellEventArgs e) {
             try {
-                // ReadAppLog2 writes false into every checkbox, which raises CellValueChanged once
+                // ReadAppLog2 writes true into every checkbox, which raises CellValueChanged once
                 // per row. intLoad stays 0 until that fill is done, so those writes do not trigger
                 // a reload.
                 if (intLoad == 0) { return; }
