@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts PostgreSQL and the SQL Server stand-in (stubs/SqlServer) when they are not running, creates
+# Builds the SQL Server stand-in (stubs/SqlServer), starts it and PostgreSQL when they are not running, creates
 # the login and the database Data1 when they are missing, and applies db/schema.sql through the
 # stand-in. What it starts is written to $EAM_STARTED (.run/started) (kind and process id) for scripts/stop.sh.
 set -euo pipefail
