@@ -103,8 +103,11 @@ namespace Tests
         public void FileVersionsAreStored()
         {
             string exe = typeof(Agent.Form1).Assembly.Location;
+            // A file with no version resource is stored as "", beside the other values.
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "collect.tmp");
+            File.WriteAllText(file, "");
             Assert.Equal(new[] { "1.0.0.0", "ファイルなし", "", "", "", "", "", "" },
-                Collect("FileVersion", "(1, 'a', @p0), (2, 'b', '/nonexistent/a.dll'), (3, 'c', '')", exe));
+                Collect("FileVersion", "(1, 'a', @p0), (2, 'b', '/nonexistent/a.dll'), (3, 'c', ''), (4, 'd', @p1)", exe, file));
         }
 
         [Fact]

@@ -93,6 +93,10 @@ namespace Tests
             var log = DoubleClick(usage, grid, row, 3 + 73);
             Assert.Equal(new[] { "notepad", "excel", "notepad" }, Column(Log(log), 4));
             Assert.Equal(1, Log(log).CurrentCell.RowIndex);
+            // Unticking an app reloads that whole day, not the day from the slot on.
+            var apps = Apps(log);
+            apps[0, apps.Rows.Cast<DataGridViewRow>().Single(r => r.Cells[2].Value.Equals("excel")).Index].Value = false;
+            Assert.Equal(new[] { "notepad", "notepad" }, Column(Log(log), 4));
         }
 
         [Fact]

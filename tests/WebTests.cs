@@ -74,9 +74,9 @@ namespace Tests
                 Assert.Equal("2", leaf.Item1);
                 Assert.Equal("eamright.aspx?parent1=&parent2=" + Encode("カスタム台帳") + "&left1=&left2=" + Encode(leaf.Item2), leaf.Item3);
             }
-            // NULL sorts first, as in SQL Server, and a NULL name ends the list.
+            // NULL sorts first, as in SQL Server, and only the NULL name is left out.
             Db.Exec("INSERT tb_CustomView VALUES(NULL)");
-            Assert.Empty(Leaves("eamleft2.aspx"));
+            Assert.Equal(new[] { "a", "b" }, Leaves("eamleft2.aspx").Select(l => l.Item2));
         }
     }
 }

@@ -256,7 +256,7 @@ namespace Agent
 					}
 					else if (File.Exists(FileName[i]))
 					{
-						FileVersion[i] = FileVersionInfo.GetVersionInfo(FileName[i]).FileVersion;
+						FileVersion[i] = FileVersionInfo.GetVersionInfo(FileName[i]).FileVersion ?? "";
 					}
 					else
 					{
@@ -605,11 +605,13 @@ namespace Agent
 						{
 							Question1 question1 = new Question1(i, strQuestionCategory[i]);
 							question1.ShowDialog(this);
+							question1.Dispose();
 						}
 						else
 						{
 							Question2 question2 = new Question2(i, strQuestionCategory[i],strQuestion);
 							question2.ShowDialog(this);
+							question2.Dispose();
 						}
 					}
 					using (SqlConnection sqlConnection = new SqlConnection(strDBConnect))

@@ -170,9 +170,9 @@ namespace eamweb
      //トップツリーノードに検索がnullレコード時の処理
      if(dr.IsDBNull(0))
      {
-      // A NULL search name stops the loop, so no rows after it are added. Saved searches get no 不明
-      // leaf.
-      break;
+      // A NULL search name is skipped, and the rows after it are still added. Saved searches get no
+      // 不明 leaf.
+      continue;
      }
      //普通の時の処理
      else

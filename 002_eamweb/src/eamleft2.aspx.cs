@@ -46,8 +46,8 @@ namespace eamweb
      //カスタムのNullは表示しない
      if(dr.IsDBNull(0))
      {
-      // A NULL name ends the loop, and every row after it is skipped along with it.
-      break;
+      // A NULL name is skipped, and the rows after it are still added.
+      continue;
      }
    
      //ノード追加

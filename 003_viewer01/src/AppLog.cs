@@ -331,6 +331,8 @@ namespace viewer01 {
                                 break;
                             }
                         }
+                        // The time was only for finding the row; the checkboxes reload the whole day.
+                        dtDate = dtDate.Date;
                     }
                 }
             }
