@@ -526,7 +526,7 @@ namespace Agent
 		{
 			try
 			{
-				string Completed = "";
+				string QuestionSet = "";
 				int TaskID = 0;
 				DialogResult result = DialogResult.None;
 				using(SqlConnection sqlConnection = new SqlConnection(strDBConnect))
@@ -543,12 +543,12 @@ namespace Agent
 						// This column's value becomes the suffix of the tb_QuestionSet and
 						// tb_QuestionData table names. An empty string means no pending task and
 						// no prompt.
-						Completed = dataReader.GetString(2);
+						QuestionSet = dataReader.GetString(2);
 						TaskID = dataReader.GetInt32(0);
 					}
 					dataReader.Close();
 				}
-				if (Completed != "")
+				if (QuestionSet != "")
 				{
 					result = MessageBox.Show("システム管理者がアンケートを要請しています。今すぐ答えますか?", "アンケート",
 						MessageBoxButtons.YesNo,
@@ -575,7 +575,7 @@ namespace Agent
 					{
 						sqlConnection.Open();
 						SqlDataReader dataReader;
-						SqlCommand sqlCommand = new SqlCommand("SELECT * FROM tb_QuestionSet" + Completed
+						SqlCommand sqlCommand = new SqlCommand("SELECT * FROM tb_QuestionSet" + QuestionSet
 																													+ " ORDER BY FieldNumber", sqlConnection);
 						dataReader = sqlCommand.ExecuteReader();
 						for (int i= 0; i < 8; i++)
@@ -617,10 +617,10 @@ namespace Agent
 					using (SqlConnection sqlConnection = new SqlConnection(strDBConnect))
 					{
 						sqlConnection.Open();
-						SqlCommand sqlCommand = new SqlCommand("DELETE tb_QuestionData" + Completed + " WHERE GUID = @GUID", sqlConnection);
+						SqlCommand sqlCommand = new SqlCommand("DELETE tb_QuestionData" + QuestionSet + " WHERE GUID = @GUID", sqlConnection);
 						sqlCommand.Parameters.AddWithValue("@GUID", strGUID ?? "");
 						sqlCommand.ExecuteNonQuery();
-						sqlCommand = new SqlCommand("INSERT tb_QuestionData" + Completed + " VALUES(@GUID, @ComputerName, @Data0, @Data1, @Data2, @Data3, @Data4, @Data5, @Data6, @Data7)", sqlConnection);
+						sqlCommand = new SqlCommand("INSERT tb_QuestionData" + QuestionSet + " VALUES(@GUID, @ComputerName, @Data0, @Data1, @Data2, @Data3, @Data4, @Data5, @Data6, @Data7)", sqlConnection);
 						sqlCommand.Parameters.AddWithValue("@GUID", strGUID ?? "");
 						sqlCommand.Parameters.AddWithValue("@ComputerName", strComputerName ?? "");
 						for (int i = 0; i < 8; i++)
@@ -638,9 +638,9 @@ namespace Agent
 						MessageBoxIcon.Information);
 				}
 			}
-			catch (System.Exception Errlog)
+			catch (System.Exception QuestionErr)
 			{
-				ErrLog(Errlog);
+				ErrLog(QuestionErr);
 			}
 		}
 	}

@@ -195,12 +195,12 @@ namespace Agent {
 
 
                     // MACアドレス IPアドレス
-                    string aa = array[1] + " " + array[11] + " " + array[13].TrimEnd(']');
+                    string strSyadan = array[1] + " " + array[11] + " " + array[13].TrimEnd(']');
 
                     // The list holds each hardware address, network address and trailing field
                     // combination once, whatever the number of packets.
-                    if (!alSyadan.Contains(aa)) {
-                        alSyadan.Add(aa);
+                    if (!alSyadan.Contains(strSyadan)) {
+                        alSyadan.Add(strSyadan);
                     }
 
                     // SQLサーバーより一時間以内の検出履歴を読む
@@ -310,7 +310,7 @@ namespace Agent {
             public byte wReserved;
         }
 
-        #region SHChagneNotify Enums & Consts
+        #region SHChangeNotify Enums & Consts
 
         /// <summary>
         /// Flags lets these event values be combined bitwise into one mask.
