@@ -161,7 +161,7 @@ namespace eamweb
    try
    {
     h = 0;
-    //tb_seachより検索台帳取得
+    //tb_searchより検索台帳取得
     con.Open();
     dr = new SqlCommand("SELECT SearchName FROM tb_Search GROUP BY SearchName",con).ExecuteReader();
     

@@ -16,7 +16,7 @@ namespace viewer01 {
             base.Dispose(disposing);
         }
 
-        #region フォーム デザイナで生成されたンポーネント
+        #region フォーム デザイナで生成されたコード
 
         /// <summary>
         /// デザイナ サポートに必要なメソッドです。このメソッドの内容を
